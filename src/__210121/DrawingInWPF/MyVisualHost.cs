@@ -86,6 +86,7 @@ namespace DrawingInWPF
         {
             m_Panning = true;
             m_LastMousePoint = e.GetPosition(this);
+            CaptureMouse();
         }
 
         // 鼠标左键弹起事件处理程序
@@ -93,6 +94,7 @@ namespace DrawingInWPF
                                                     MouseEventArgs e)
         {
             m_Panning = false;
+            ReleaseMouseCapture();
         }
 
         // 鼠标移动事件处理程序
