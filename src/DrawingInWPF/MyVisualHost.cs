@@ -74,8 +74,8 @@ namespace DrawingInWPF
             double centerY = (yMin + yMax) / 2.0;
             double w = Math.Abs(xMax - xMin);
             double h = Math.Abs(yMin - yMax);
-            double xscale = 500 / w;
-            double yscale = 300 / h;
+            double xscale = m_ZoomPan.Width / w;
+            double yscale = m_ZoomPan.Height / h;
             double scale = xscale < yscale ? xscale : yscale;
             m_ZoomPan.ZoomAll(centerX, centerY, scale);
         }
