@@ -43,14 +43,14 @@ namespace DrawingInWPF
             m_ZoomPan.Width = 500;
             m_ZoomPan.Height = 300;
 
-            System.Windows.Media.DrawingVisual dVisualpb1 = CreateDrawingVisualRectangle(whitePen,
-                                                                                         new Point { X = 0, Y = 0 },
-                                                                                         new Point
-                                                                                         {
-                                                                                             X = SystemParameters.WorkArea.Width,
-                                                                                             Y = SystemParameters.WorkArea.Height,
-                                                                                         });
-            m_VisualChildren.Add(dVisualpb1);
+            System.Windows.Media.DrawingVisual dVisualRectangle = CreateDrawingVisualRectangle(whitePen,
+                                                                                               new Point { X = 0, Y = 0 },
+                                                                                               new Point
+                                                                                               {
+                                                                                                   X = SystemParameters.WorkArea.Width,
+                                                                                                   Y = SystemParameters.WorkArea.Height,
+                                                                                               });
+            m_VisualChildren.Add(dVisualRectangle);
             System.Windows.Media.DrawingVisual dVisual = CreateDrawingVisualPolygon(redPen,
                                                                                     startPolygonPoint,
                                                                                     otherPoints,

@@ -114,10 +114,10 @@ namespace DrawingInWPF
         public void ZoomToWindow(Point startPoint, Point endPoint)
         {
             // 1.将框选中心移动到显示区中心
-            Vector vectorOfscreenCenter = new Vector((startPoint.X + endPoint.X) / 2.0,
+            Vector vectorOfScreenCenter = new Vector((startPoint.X + endPoint.X) / 2.0,
                                                      (startPoint.Y + endPoint.Y) / 2.0);
             Vector vectorOfWindowCenter = new Vector(this.Width / 2.0, this.Height / 2.0);
-            Vector vectorOfMoveWindow = vectorOfWindowCenter - vectorOfscreenCenter; // 鼠标框选的区域应该移动到窗体中心，因此需要计算两中心坐标差
+            Vector vectorOfMoveWindow = vectorOfWindowCenter - vectorOfScreenCenter; // 鼠标框选的区域应该移动到窗体中心，因此需要计算两中心坐标差
             m_Center.X -= vectorOfMoveWindow.X / m_ZoomFactor;
             m_Center.Y += vectorOfMoveWindow.Y / m_ZoomFactor;
 
